@@ -13,6 +13,12 @@ namespace TrackerExample
             {
                 Console.WriteLine("Tracker: " + tracker.GetVersionInfo());
                 Console.WriteLine("Config: " + tracker.GetConfigPath());
+                tracker.LoadCalibrationFromLocalPath(AppContext.BaseDirectory);
+                foreach (CameraInfo camera in tracker.GetConnectedCameraInfo(false))
+                {
+                    Console.WriteLine("Camera: " + camera.url + ", " + camera.width + "x" + camera.height);
+                }
+                Console.WriteLine("System check: " + tracker.Systemcheck());
             }
         }
     }

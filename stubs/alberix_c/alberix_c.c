@@ -6,6 +6,7 @@
  * Built by alberix_c.targets with the machine's cc into a project's output folder.
  */
 #define _GNU_SOURCE
+#include <math.h>
 #include <stdarg.h>
 #include <stdbool.h>
 #include <stdio.h>
@@ -21,16 +22,49 @@ typedef enum
     PST_ALREADY_EXISTS, PST_JSON_ERROR
 } pst_error;
 
+/* The order of StatusMessage in SolleLio.Alberix. */
+typedef enum
+{
+    PST_STATUS_OK, PST_STATUS_NOT_CALIBRATED
+} pst_status_message;
+
 typedef struct
 {
     void *tracker;
 } pst_tracker;
+
+typedef struct
+{
+    char **urls;
+    size_t number_of_urls;
+} pst_camera_urls;
+
+typedef struct
+{
+    char url[128];
+    int width;
+    int height;
+} pst_camera_info;
+
+#define CAMERAS 2
+#define CAMERA_WIDTH 640
+#define CAMERA_HEIGHT 480
+#define MIN_EXPOSURE 0.00001
+
+static const double framerates[] = { 30, 60, 120 };
 
 struct tracker
 {
     unsigned generation;
     char config_path[4096];
     char grabber[128];
+    bool calibrated;
+    double fps;
+    double exposure;
+    bool filtering;
+    double position_filter;
+    double orientation_filter;
+    bool tremor_filter;
 };
 
 /* Raised by pst_sdk_shutdown: a tracker opened before it is no longer initialized. */
@@ -101,6 +135,8 @@ pst_error pst_tracker_init4(pst_tracker *handle, const char *path, const char *c
     t->generation = sdk_generation;
     snprintf(t->config_path, sizeof t->config_path, "%s", given(config_file) ? config_file : "alberix.cfg");
     snprintf(t->grabber, sizeof t->grabber, "%s", given(grabber_name) ? grabber_name : "default");
+    t->fps = 60;
+    t->exposure = 0.004;
     handle->tracker = t;
     return PST_SUCCESS;
 }
@@ -149,5 +185,188 @@ pst_error pst_tracker_alloc_and_get_config_path(const pst_tracker *handle, char 
 {
     TRACKER(handle);
     *config_path = strdup(t->config_path);
+    return PST_SUCCESS;
+}
+
+static void camera_url(int camera, char *url, size_t size)
+{
+    snprintf(url, size, "sim://alberix/camera%d", camera);
+}
+
+void pst_camera_urls_init(pst_camera_urls *urls)
+{
+    urls->urls = NULL;
+    urls->number_of_urls = 0;
+}
+
+void pst_camera_urls_destroy(const pst_camera_urls *urls)
+{
+    for (size_t i = 0; i < urls->number_of_urls; i++)
+    {
+        free(urls->urls[i]);
+    }
+    free(urls->urls);
+}
+
+static pst_error get_camera_urls(const pst_tracker *handle, bool uncalibrated_only, pst_camera_urls *urls)
+{
+    TRACKER(handle);
+    urls->number_of_urls = uncalibrated_only && t->calibrated ? 0 : CAMERAS;
+    urls->urls = calloc(CAMERAS, sizeof *urls->urls);
+    for (size_t i = 0; i < urls->number_of_urls; i++)
+    {
+        urls->urls[i] = malloc(128);
+        camera_url(i, urls->urls[i], 128);
+    }
+    return PST_SUCCESS;
+}
+
+pst_error pst_tracker_get_connected_camera_urls(const pst_tracker *handle, bool silent, pst_camera_urls *urls)
+{
+    return get_camera_urls(handle, false, urls);
+}
+
+pst_error pst_tracker_get_uncalibrated_camera_urls(const pst_tracker *handle, bool silent, pst_camera_urls *urls)
+{
+    return get_camera_urls(handle, true, urls);
+}
+
+pst_error pst_tracker_alloc_and_get_connected_camera_info(const pst_tracker *handle, bool silent,
+                                                          pst_camera_info **camera_info_list, size_t *number_of_cameras)
+{
+    TRACKER(handle);
+    *camera_info_list = calloc(CAMERAS, sizeof **camera_info_list);
+    *number_of_cameras = CAMERAS;
+    for (int i = 0; i < CAMERAS; i++)
+    {
+        camera_url(i, (*camera_info_list)[i].url, sizeof (*camera_info_list)[i].url);
+        (*camera_info_list)[i].width = CAMERA_WIDTH;
+        (*camera_info_list)[i].height = CAMERA_HEIGHT;
+    }
+    return PST_SUCCESS;
+}
+
+pst_error pst_tracker_load_calibration_from_local_path(const pst_tracker *handle, const char *path)
+{
+    TRACKER(handle);
+    if (access(path, F_OK) != 0)
+    {
+        return fail(PST_NOT_FOUND, "Calibration not found: %s", path);
+    }
+    t->calibrated = true;
+    return PST_SUCCESS;
+}
+
+pst_status_message pst_tracker_system_check(const pst_tracker *handle)
+{
+    struct tracker *t = handle->tracker;
+    return t->calibrated ? PST_STATUS_OK : PST_STATUS_NOT_CALIBRATED;
+}
+
+pst_error pst_tracker_alloc_and_get_supported_framerates(const pst_tracker *handle, double **rates, size_t *number_of_framerates)
+{
+    TRACKER(handle);
+    *number_of_framerates = sizeof framerates / sizeof *framerates;
+    *rates = malloc(sizeof framerates);
+    memcpy(*rates, framerates, sizeof framerates);
+    return PST_SUCCESS;
+}
+
+pst_error pst_tracker_set_framerate(pst_tracker *handle, double fps)
+{
+    TRACKER(handle);
+    for (size_t i = 0; i < sizeof framerates / sizeof *framerates; i++)
+    {
+        if (fabs(framerates[i] - fps) < 1e-9)
+        {
+            t->fps = fps;
+            /* The exposure can't outlast a frame. */
+            t->exposure = fmin(t->exposure, 1 / fps);
+            return PST_SUCCESS;
+        }
+    }
+    return fail(PST_NOT_SUPPORTED, "Frame rate %g is not supported", fps);
+}
+
+pst_error pst_tracker_get_framerate(const pst_tracker *handle, double *fps)
+{
+    TRACKER(handle);
+    *fps = t->fps;
+    return PST_SUCCESS;
+}
+
+pst_error pst_tracker_get_exposure_range(const pst_tracker *handle, double *min, double *max)
+{
+    TRACKER(handle);
+    *min = MIN_EXPOSURE;
+    *max = 1 / t->fps;
+    return PST_SUCCESS;
+}
+
+pst_error pst_tracker_set_exposure(pst_tracker *handle, double exposure)
+{
+    TRACKER(handle);
+    if (exposure < MIN_EXPOSURE || exposure > 1 / t->fps)
+    {
+        return fail(PST_OUT_OF_RANGE, "Exposure %g is outside %g..%g at %g fps", exposure, MIN_EXPOSURE, 1 / t->fps, t->fps);
+    }
+    t->exposure = exposure;
+    return PST_SUCCESS;
+}
+
+pst_error pst_tracker_get_exposure(const pst_tracker *handle, double *exposure)
+{
+    TRACKER(handle);
+    *exposure = t->exposure;
+    return PST_SUCCESS;
+}
+
+pst_error pst_tracker_enable_filtering(pst_tracker *handle)
+{
+    TRACKER(handle);
+    t->filtering = true;
+    return PST_SUCCESS;
+}
+
+pst_error pst_tracker_disable_filtering(pst_tracker *handle)
+{
+    TRACKER(handle);
+    t->filtering = false;
+    return PST_SUCCESS;
+}
+
+pst_error pst_tracker_enable_tremor_filter(pst_tracker *handle)
+{
+    TRACKER(handle);
+    t->tremor_filter = true;
+    return PST_SUCCESS;
+}
+
+pst_error pst_tracker_disable_tremor_filter(pst_tracker *handle)
+{
+    TRACKER(handle);
+    t->tremor_filter = false;
+    return PST_SUCCESS;
+}
+
+pst_error pst_tracker_set_position_filter(pst_tracker *handle, double value)
+{
+    TRACKER(handle);
+    if (value < 0 || value > 1)
+    {
+        return fail(PST_OUT_OF_RANGE, "Position filter value %g is outside 0..1", value);
+    }
+    t->position_filter = value;
+    return PST_SUCCESS;
+}
+
+pst_error pst_tracker_set_orientation_filter(pst_tracker *handle, double value)
+{
+    TRACKER(handle);
+    if (value < 0 || value > 1)
+    {
+        return fail(PST_OUT_OF_RANGE, "Orientation filter value %g is outside 0..1", value);
+    }
+    t->orientation_filter = value;
     return PST_SUCCESS;
 }

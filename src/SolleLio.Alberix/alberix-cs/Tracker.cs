@@ -97,5 +97,138 @@ namespace SolleLio.Alberix
             _cApi.Free(configPath);
             return path;
         }
+
+        ///<summary>The urls of the cameras connected to the tracker.</summary>
+        public string[] GetConnectedCameraUrls(bool silent)
+        {
+            _cApi.InitCameraUrls(out CCameraURLs urls);
+            Check(_cApi.GetConnectedCameraUrls(in _cTracker, silent, out urls));
+            return CopyCameraUrls(in urls);
+        }
+
+        ///<summary>The urls of the connected cameras that have no calibration.</summary>
+        public string[] GetUncalibratedCameraUrls(bool silent)
+        {
+            _cApi.InitCameraUrls(out CCameraURLs urls);
+            Check(_cApi.GetUncalibratedCameraUrls(in _cTracker, silent, out urls));
+            return CopyCameraUrls(in urls);
+        }
+
+        ///<summary>Copies the urls the SDK handed out, then destroys its struct.</summary>
+        private static string[] CopyCameraUrls(in CCameraURLs urls)
+        {
+            string[] cameraUrls = new string[(int)urls.numberOfUrls];
+            for (int i = 0; i < cameraUrls.Length; i++)
+            {
+                cameraUrls[i] = Marshal.PtrToStringAnsi(Marshal.ReadIntPtr(urls.urls, i * IntPtr.Size));
+            }
+            _cApi.DestroyCameraUrls(in urls);
+            return cameraUrls;
+        }
+
+        ///<summary>The url, width and height of each connected camera.</summary>
+        public CameraInfo[] GetConnectedCameraInfo(bool silent)
+        {
+            Check(_cApi.GetConnectedCameraInfo(in _cTracker, silent, out IntPtr cameraInfoList, out UIntPtr numberOfCameras));
+            CameraInfo[] cameraInfo = new CameraInfo[(int)numberOfCameras];
+            for (int i = 0; i < cameraInfo.Length; i++)
+            {
+                cameraInfo[i] = Marshal.PtrToStructure<CameraInfo>(cameraInfoList + i * Marshal.SizeOf<CameraInfo>());
+            }
+            _cApi.Free(cameraInfoList);
+            return cameraInfo;
+        }
+
+        ///<summary>Loads the cameras' calibration from a local path.</summary>
+        public void LoadCalibrationFromLocalPath(string path)
+        {
+            Check(_cApi.LoadCalibrationFromLocalPath(in _cTracker, path));
+        }
+
+        ///<summary>Checks the tracker's cameras and their calibration.</summary>
+        public StatusMessage Systemcheck()
+        {
+            return _cApi.Systemcheck(in _cTracker);
+        }
+
+        ///<summary>Sets the frame rate, one of the supported frame rates.</summary>
+        public void SetFramerate(double fps)
+        {
+            Check(_cApi.SetFramerate(ref _cTracker, fps));
+        }
+
+        ///<summary>The frame rate in frames per second.</summary>
+        public double GetFramerate()
+        {
+            Check(_cApi.GetFramerate(in _cTracker, out double fps));
+            return fps;
+        }
+
+        ///<summary>The frame rates the tracker supports.</summary>
+        public double[] GetSupportedFramerates()
+        {
+            Check(_cApi.GetSupportedFramerates(in _cTracker, out IntPtr framerates, out UIntPtr numberOfFramerates));
+            double[] supportedFramerates = new double[(int)numberOfFramerates];
+            Marshal.Copy(framerates, supportedFramerates, 0, supportedFramerates.Length);
+            _cApi.Free(framerates);
+            return supportedFramerates;
+        }
+
+        ///<summary>Sets the cameras' exposure time in seconds, within the exposure range.</summary>
+        public void SetExposure(double exposure)
+        {
+            Check(_cApi.SetExposure(ref _cTracker, exposure));
+        }
+
+        ///<summary>The cameras' exposure time in seconds.</summary>
+        public double GetExposure()
+        {
+            Check(_cApi.GetExposure(in _cTracker, out double exposure));
+            return exposure;
+        }
+
+        ///<summary>The exposure times the current frame rate allows.</summary>
+        public void GetExposureRange(out double min, out double max)
+        {
+            min = 0;
+            max = 0;
+            Check(_cApi.GetExposureRange(in _cTracker, ref min, ref max));
+        }
+
+        ///<summary>Turns filtering of the measured poses on.</summary>
+        public void EnableFiltering()
+        {
+            Check(_cApi.EnableFiltering(ref _cTracker));
+        }
+
+        ///<summary>Turns filtering of the measured poses off.</summary>
+        public void DisableFiltering()
+        {
+            Check(_cApi.DisableFiltering(ref _cTracker));
+        }
+
+        ///<summary>Sets the strength of the position filter, from 0 to 1.</summary>
+        public void SetPositionFilter(double value)
+        {
+            Check(_cApi.SetPositionFilter(ref _cTracker, value));
+        }
+
+        ///<summary>Sets the strength of the orientation filter, from 0 to 1.</summary>
+        public void SetOrientationFilter(double value)
+        {
+            Check(_cApi.SetOrientationFilter(ref _cTracker, value));
+        }
+
+        ///<summary>Turns the tremor filter on.</summary>
+        public void EnableTremorFilter()
+        {
+            Check(_cApi.EnableTremorFilter(ref _cTracker));
+        }
+
+        ///<summary>Turns the tremor filter off.</summary>
+        public void DisableTremorFilter()
+        {
+            Check(_cApi.DisableTremorFilter(ref _cTracker));
+        }
     }
 }
