@@ -19,6 +19,13 @@ namespace TrackerExample
                     Console.WriteLine("Camera: " + camera.url + ", " + camera.width + "x" + camera.height);
                 }
                 Console.WriteLine("System check: " + tracker.Systemcheck());
+
+                tracker.ImportJSONModel("{\"name\": \"Pointer\", \"id\": 3, \"markers\": [[0, 0, 0], [0.05, 0, 0], [0, 0.08, 0]]}");
+                tracker.SetTargetStatus("Pointer", true);
+                foreach (TargetStatus status in tracker.GetTargetList())
+                {
+                    Console.WriteLine("Target: " + status.target.name + ", id " + status.target.id + (status.status ? ", active" : ", inactive"));
+                }
             }
         }
     }

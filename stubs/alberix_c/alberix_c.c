@@ -6,6 +6,7 @@
  * Built by alberix_c.targets with the machine's cc into a project's output folder.
  */
 #define _GNU_SOURCE
+#include <float.h>
 #include <math.h>
 #include <stdarg.h>
 #include <stdbool.h>
@@ -46,6 +47,38 @@ typedef struct
     int height;
 } pst_camera_info;
 
+typedef struct
+{
+    char name[128];
+    int id;
+} pst_target;
+
+typedef struct
+{
+    pst_target target;
+    bool status;
+} pst_target_status;
+
+typedef struct
+{
+    float (*markers)[3];
+    size_t number_of_markers;
+} pst_target_markers;
+
+typedef struct
+{
+    float min[3];
+    float max[3];
+} pst_tracking_region;
+
+struct target
+{
+    pst_target target;
+    bool active;
+    float (*markers)[3];
+    size_t number_of_markers;
+};
+
 #define CAMERAS 2
 #define CAMERA_WIDTH 640
 #define CAMERA_HEIGHT 480
@@ -65,6 +98,10 @@ struct tracker
     double position_filter;
     double orientation_filter;
     bool tremor_filter;
+    struct target *targets;
+    size_t number_of_targets;
+    float reference[16];
+    pst_tracking_region region;
 };
 
 /* Raised by pst_sdk_shutdown: a tracker opened before it is no longer initialized. */
@@ -119,6 +156,8 @@ const char *pst_sdk_get_version(void)
     return "1.0.0 (stand-in)";
 }
 
+pst_error pst_tracker_set_default_reference(pst_tracker *handle);
+
 pst_error pst_tracker_init4(pst_tracker *handle, const char *path, const char *config_file, const char *db_file,
                             const char *grabber_name)
 {
@@ -132,12 +171,18 @@ pst_error pst_tracker_init4(pst_tracker *handle, const char *path, const char *c
         }
     }
     struct tracker *t = calloc(1, sizeof *t);
+    handle->tracker = t;
     t->generation = sdk_generation;
     snprintf(t->config_path, sizeof t->config_path, "%s", given(config_file) ? config_file : "alberix.cfg");
     snprintf(t->grabber, sizeof t->grabber, "%s", given(grabber_name) ? grabber_name : "default");
     t->fps = 60;
     t->exposure = 0.004;
-    handle->tracker = t;
+    pst_tracker_set_default_reference(handle);
+    for (int i = 0; i < 3; i++)
+    {
+        t->region.min[i] = -FLT_MAX;
+        t->region.max[i] = FLT_MAX;
+    }
     return PST_SUCCESS;
 }
 
@@ -168,6 +213,11 @@ void pst_tracker_destroy(pst_tracker *handle)
     {
         return;
     }
+    for (size_t i = 0; i < t->number_of_targets; i++)
+    {
+        free(t->targets[i].markers);
+    }
+    free(t->targets);
     free(t);
     handle->tracker = NULL;
 }
@@ -368,5 +418,263 @@ pst_error pst_tracker_set_orientation_filter(pst_tracker *handle, double value)
         return fail(PST_OUT_OF_RANGE, "Orientation filter value %g is outside 0..1", value);
     }
     t->orientation_filter = value;
+    return PST_SUCCESS;
+}
+
+static struct target *find_target(struct tracker *t, const char *name)
+{
+    for (size_t i = 0; i < t->number_of_targets; i++)
+    {
+        if (strcmp(t->targets[i].target.name, name) == 0)
+        {
+            return &t->targets[i];
+        }
+    }
+    return NULL;
+}
+
+/* Declares target, the target named name, or returns NotFound. */
+#define TARGET(name) struct target *target = find_target(t, name); if (target == NULL) return fail(PST_NOT_FOUND, "Target not found: %s", name);
+
+/* The text after "key": in json, or NULL. */
+static const char *json_value(const char *json, const char *key)
+{
+    char quoted[64];
+    snprintf(quoted, sizeof quoted, "\"%s\"", key);
+    const char *p = strstr(json, quoted);
+    if (p == NULL)
+    {
+        return NULL;
+    }
+    p += strlen(quoted);
+    p += strspn(p, " \t\r\n");
+    if (*p != ':')
+    {
+        return NULL;
+    }
+    p++;
+    return p + strspn(p, " \t\r\n");
+}
+
+/* Reads [[x, y, z], ...] at p into target's markers. */
+static pst_error parse_markers(const char *p, struct target *target)
+{
+    if (*p != '[')
+    {
+        return fail(PST_JSON_ERROR, "The markers are no list");
+    }
+    for (p++; *(p += strspn(p, " \t\r\n,")) == '['; p++)
+    {
+        float marker[3];
+        p++;
+        for (int i = 0; i < 3; i++)
+        {
+            char *end;
+            marker[i] = strtof(p, &end);
+            if (end == p)
+            {
+                return fail(PST_JSON_ERROR, "A marker is no [x, y, z]");
+            }
+            p = end + strspn(end, " \t\r\n,");
+        }
+        if (*p != ']')
+        {
+            return fail(PST_JSON_ERROR, "A marker is no [x, y, z]");
+        }
+        target->markers = realloc(target->markers, (target->number_of_markers + 1) * sizeof *target->markers);
+        memcpy(target->markers[target->number_of_markers++], marker, sizeof marker);
+    }
+    return *p == ']' ? PST_SUCCESS : fail(PST_JSON_ERROR, "The markers' list is not closed");
+}
+
+pst_error pst_tracker_import_json_model(const pst_tracker *handle, const char *json_model)
+{
+    TRACKER(handle);
+    struct target target = { 0 };
+    const char *name = json_value(json_model, "name");
+    const char *end = name != NULL && *name == '"' ? strchr(name + 1, '"') : NULL;
+    if (end == NULL || end == name + 1 || end - name > (long)sizeof target.target.name)
+    {
+        return fail(PST_JSON_ERROR, "The model has no name: %s", json_model);
+    }
+    memcpy(target.target.name, name + 1, end - name - 1);
+    if (find_target(t, target.target.name) != NULL)
+    {
+        return fail(PST_ALREADY_EXISTS, "A model named %s exists already", target.target.name);
+    }
+    const char *id = json_value(json_model, "id");
+    target.target.id = id != NULL ? atoi(id) : 0;
+    const char *markers = json_value(json_model, "markers");
+    pst_error status = markers != NULL ? parse_markers(markers, &target) : PST_SUCCESS;
+    if (status != PST_SUCCESS)
+    {
+        free(target.markers);
+        return status;
+    }
+    t->targets = realloc(t->targets, (t->number_of_targets + 1) * sizeof *t->targets);
+    t->targets[t->number_of_targets++] = target;
+    return PST_SUCCESS;
+}
+
+pst_error pst_tracker_export_json_model(const pst_tracker *handle, const char *model_name, char **model_string)
+{
+    TRACKER(handle);
+    TARGET(model_name);
+    size_t size;
+    FILE *model = open_memstream(model_string, &size);
+    fprintf(model, "{\"name\": \"%s\", \"id\": %d, \"markers\": [", target->target.name, target->target.id);
+    for (size_t i = 0; i < target->number_of_markers; i++)
+    {
+        fprintf(model, "%s[%g, %g, %g]", i > 0 ? ", " : "",
+                target->markers[i][0], target->markers[i][1], target->markers[i][2]);
+    }
+    fprintf(model, "]}");
+    fclose(model);
+    return PST_SUCCESS;
+}
+
+pst_error pst_tracker_remove_target_model(pst_tracker *handle, const char *model_name)
+{
+    TRACKER(handle);
+    TARGET(model_name);
+    free(target->markers);
+    memmove(target, target + 1, (t->targets + --t->number_of_targets - target) * sizeof *target);
+    return PST_SUCCESS;
+}
+
+pst_error pst_tracker_alloc_and_get_target_list(const pst_tracker *handle, pst_target_status **statuses,
+                                                size_t *number_of_statuses)
+{
+    TRACKER(handle);
+    *statuses = calloc(t->number_of_targets, sizeof **statuses);
+    *number_of_statuses = t->number_of_targets;
+    for (size_t i = 0; i < t->number_of_targets; i++)
+    {
+        (*statuses)[i].target = t->targets[i].target;
+        (*statuses)[i].status = t->targets[i].active;
+    }
+    return PST_SUCCESS;
+}
+
+pst_error pst_tracker_get_target_info(const pst_tracker *handle, const char *name, pst_target *info)
+{
+    TRACKER(handle);
+    TARGET(name);
+    *info = target->target;
+    return PST_SUCCESS;
+}
+
+pst_error pst_tracker_set_target_status(pst_tracker *handle, const char *name, bool set_active)
+{
+    TRACKER(handle);
+    TARGET(name);
+    target->active = set_active;
+    return PST_SUCCESS;
+}
+
+pst_error pst_tracker_get_target_status(const pst_tracker *handle, const char *name, bool *status)
+{
+    TRACKER(handle);
+    TARGET(name);
+    *status = target->active;
+    return PST_SUCCESS;
+}
+
+pst_error pst_tracker_set_target_id(pst_tracker *handle, const char *name, int id)
+{
+    TRACKER(handle);
+    TARGET(name);
+    target->target.id = id;
+    return PST_SUCCESS;
+}
+
+void pst_target_markers_init(pst_target_markers *markers)
+{
+    markers->markers = NULL;
+    markers->number_of_markers = 0;
+}
+
+void pst_target_markers_destroy(const pst_target_markers *markers)
+{
+    free(markers->markers);
+}
+
+pst_error pst_tracker_get_target_markers(const pst_tracker *handle, const char *name, pst_target_markers *markers)
+{
+    TRACKER(handle);
+    TARGET(name);
+    markers->markers = malloc(target->number_of_markers * sizeof *target->markers);
+    memcpy(markers->markers, target->markers, target->number_of_markers * sizeof *target->markers);
+    markers->number_of_markers = target->number_of_markers;
+    return PST_SUCCESS;
+}
+
+pst_error pst_tracker_set_reference(pst_tracker *handle, const float *reference, bool relative)
+{
+    TRACKER(handle);
+    if (!relative)
+    {
+        memcpy(t->reference, reference, sizeof t->reference);
+        return PST_SUCCESS;
+    }
+    /* The given matrix multiplied onto the current one, both 4x4 row by row. */
+    float product[16] = { 0 };
+    for (int row = 0; row < 4; row++)
+    {
+        for (int column = 0; column < 4; column++)
+        {
+            for (int k = 0; k < 4; k++)
+            {
+                product[row * 4 + column] += t->reference[row * 4 + k] * reference[k * 4 + column];
+            }
+        }
+    }
+    memcpy(t->reference, product, sizeof product);
+    return PST_SUCCESS;
+}
+
+pst_error pst_tracker_set_default_reference(pst_tracker *handle)
+{
+    TRACKER(handle);
+    for (int i = 0; i < 16; i++)
+    {
+        t->reference[i] = i % 5 == 0 ? 1 : 0;
+    }
+    return PST_SUCCESS;
+}
+
+pst_error pst_tracker_get_reference(const pst_tracker *handle, float *reference)
+{
+    TRACKER(handle);
+    memcpy(reference, t->reference, sizeof t->reference);
+    return PST_SUCCESS;
+}
+
+pst_error pst_tracker_set_marker_detection_region(pst_tracker *handle, pst_tracking_region detection_region)
+{
+    TRACKER(handle);
+    for (int i = 0; i < 3; i++)
+    {
+        if (detection_region.min[i] > detection_region.max[i])
+        {
+            return fail(PST_INVALID_DATA, "The region's minimum %g exceeds its maximum %g on axis %d",
+                        detection_region.min[i], detection_region.max[i], i);
+        }
+    }
+    t->region = detection_region;
+    return PST_SUCCESS;
+}
+
+pst_error pst_tracker_get_marker_detection_region(const pst_tracker *handle, pst_tracking_region *detection_region)
+{
+    TRACKER(handle);
+    *detection_region = t->region;
+    return PST_SUCCESS;
+}
+
+pst_error pst_tracker_supports_detection_region_pruning(const pst_tracker *handle, bool *is_supported)
+{
+    TRACKER(handle);
+    *is_supported = true;
     return PST_SUCCESS;
 }

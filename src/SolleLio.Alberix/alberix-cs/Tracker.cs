@@ -230,5 +230,120 @@ namespace SolleLio.Alberix
         {
             Check(_cApi.DisableTremorFilter(ref _cTracker));
         }
+
+        ///<summary>Imports a target model: {"name": "...", "id": 3, "markers": [[x, y, z], ...]}.</summary>
+        public void ImportJSONModel(string jsonModel)
+        {
+            Check(_cApi.ImportJSONModel(in _cTracker, jsonModel));
+        }
+
+        ///<summary>The target model of that name, as JSON.</summary>
+        public string ExportJSONModel(string modelName)
+        {
+            Check(_cApi.ExportJSONModel(in _cTracker, modelName, out IntPtr modelString));
+            string model = Marshal.PtrToStringAnsi(modelString);
+            _cApi.Free(modelString);
+            return model;
+        }
+
+        ///<summary>Removes the target model of that name.</summary>
+        public void RemoveTargetModel(string modelName)
+        {
+            Check(_cApi.RemoveTargetModel(ref _cTracker, modelName));
+        }
+
+        ///<summary>Every target the tracker knows and whether it is active.</summary>
+        public TargetStatus[] GetTargetList()
+        {
+            Check(_cApi.GetTargetList(in _cTracker, out IntPtr statuses, out UIntPtr numberOfStatuses));
+            TargetStatus[] targetList = new TargetStatus[(int)numberOfStatuses];
+            for (int i = 0; i < targetList.Length; i++)
+            {
+                targetList[i] = Marshal.PtrToStructure<TargetStatus>(statuses + i * Marshal.SizeOf<TargetStatus>());
+            }
+            _cApi.Free(statuses);
+            return targetList;
+        }
+
+        ///<summary>The name and id of the target of that name.</summary>
+        public Target GetTargetInfo(string name)
+        {
+            Check(_cApi.GetTargetInfo(in _cTracker, name, out Target target));
+            return target;
+        }
+
+        ///<summary>Makes the target of that name active, so that it is tracked, or inactive.</summary>
+        public void SetTargetStatus(string name, bool setActive)
+        {
+            Check(_cApi.SetTargetStatus(ref _cTracker, name, setActive));
+        }
+
+        ///<summary>True when the target of that name is active.</summary>
+        public bool GetTargetStatus(string name)
+        {
+            Check(_cApi.GetTargetStatus(in _cTracker, name, out bool status));
+            return status;
+        }
+
+        ///<summary>The x, y and z of each marker of the target of that name.</summary>
+        public float[][] GetTargetMarkers(string name)
+        {
+            _cApi.InitTargetMarkers(out CTargetMarkers markers);
+            Check(_cApi.GetTargetMarkers(in _cTracker, name, ref markers));
+            float[][] targetMarkers = new float[(int)markers.numberOfMarkers][];
+            for (int i = 0; i < targetMarkers.Length; i++)
+            {
+                targetMarkers[i] = new float[3];
+                Marshal.Copy(markers.markers + i * 3 * sizeof(float), targetMarkers[i], 0, 3);
+            }
+            _cApi.DestroyTargetMarkers(in markers);
+            return targetMarkers;
+        }
+
+        ///<summary>Sets the id of the target of that name.</summary>
+        public void SetTargetId(string name, int id)
+        {
+            Check(_cApi.SetTargetId(ref _cTracker, name, id));
+        }
+
+        ///<summary>Sets the reference frame, a 4x4 matrix row by row; relative multiplies it onto the current one.</summary>
+        public void SetReference(float[] reference, bool relative)
+        {
+            Check(_cApi.SetReference(ref _cTracker, reference, relative));
+        }
+
+        ///<summary>Sets the reference frame back to the tracker's own.</summary>
+        public void SetDefaultReference()
+        {
+            Check(_cApi.SetDefaultReference(ref _cTracker));
+        }
+
+        ///<summary>The reference frame, a 4x4 matrix row by row.</summary>
+        public float[] GetReference()
+        {
+            float[] reference = new float[16];
+            Check(_cApi.GetReference(in _cTracker, reference));
+            return reference;
+        }
+
+        ///<summary>Sets the box in which the tracker detects markers.</summary>
+        public void SetMarkerDetectionRegion(TrackingRegion detectionRegion)
+        {
+            Check(_cApi.SetMarkerDetectionRegion(ref _cTracker, detectionRegion));
+        }
+
+        ///<summary>The box in which the tracker detects markers.</summary>
+        public TrackingRegion GetMarkerDetectionRegion()
+        {
+            Check(_cApi.GetMarkerDetectionRegion(in _cTracker, out TrackingRegion detectionRegion));
+            return detectionRegion;
+        }
+
+        ///<summary>True when the tracker leaves out markers outside the detection region.</summary>
+        public bool SupportsDetectionRegionPruning()
+        {
+            Check(_cApi.SupportsDetectionRegionPruning(in _cTracker, out bool isSupported));
+            return isSupported;
+        }
     }
 }
