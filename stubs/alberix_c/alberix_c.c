@@ -8,11 +8,13 @@
 #define _GNU_SOURCE
 #include <float.h>
 #include <math.h>
+#include <pthread.h>
 #include <stdarg.h>
 #include <stdbool.h>
 #include <stdio.h>
 #include <stdlib.h>
 #include <string.h>
+#include <time.h>
 #include <unistd.h>
 
 /* The order of ErrorStatus in SolleLio.Alberix. */
@@ -22,6 +24,12 @@ typedef enum
     PST_HTTP_ERROR, PST_OUT_OF_MEMORY, PST_NULL_REFERENCE, PST_IMAGE_RETRIEVAL_FAILURE, PST_INVALID_DATA,
     PST_ALREADY_EXISTS, PST_JSON_ERROR
 } pst_error;
+
+/* The order of TrackerMode in SolleLio.Alberix. */
+typedef enum
+{
+    PST_MODE_PAUSED, PST_MODE_TRACKING
+} pst_tracker_mode;
 
 /* The order of StatusMessage in SolleLio.Alberix. */
 typedef enum
@@ -71,6 +79,34 @@ typedef struct
     float max[3];
 } pst_tracking_region;
 
+typedef struct
+{
+    pst_target target;
+    float pose[16];
+} pst_target_pose;
+
+typedef struct
+{
+    double timestamp;
+    unsigned int seqnumber;
+    pst_target_pose *targetlist;
+    size_t number_of_targets;
+} pst_trackerdata;
+
+typedef struct
+{
+    unsigned char **images;
+    size_t number_of_images;
+    unsigned int width;
+    unsigned int height;
+} pst_image;
+
+struct listener
+{
+    void (*on_data)(const pst_trackerdata *data, pst_error status);
+    void (*on_mode)(pst_tracker_mode mode, pst_error status);
+};
+
 struct target
 {
     pst_target target;
@@ -102,12 +138,32 @@ struct tracker
     size_t number_of_targets;
     float reference[16];
     pst_tracking_region region;
+    bool image_transfer;
+    struct timespec opened;
+    unsigned int seqnumber;
+    /* Guards the targets, the listeners and seqnumber against the tracking thread. */
+    pthread_mutex_t lock;
+    struct listener *listeners;
+    size_t number_of_listeners;
+    bool running;
+    pthread_t thread;
 };
 
 /* Raised by pst_sdk_shutdown: a tracker opened before it is no longer initialized. */
 static unsigned sdk_generation = 1;
 
 static _Thread_local char last_error[512];
+
+/* The SDK's services: kept, though the stand-in opens no server and shares no memory. */
+static bool shared_memory;
+static bool logging;
+static struct
+{
+    bool enabled;
+    char address[256];
+    char port[8];
+    int event_stream_retry_timeout;
+} rest_server;
 
 static pst_error fail(pst_error status, const char *format, ...)
 {
@@ -175,6 +231,11 @@ pst_error pst_tracker_init4(pst_tracker *handle, const char *path, const char *c
     t->generation = sdk_generation;
     snprintf(t->config_path, sizeof t->config_path, "%s", given(config_file) ? config_file : "alberix.cfg");
     snprintf(t->grabber, sizeof t->grabber, "%s", given(grabber_name) ? grabber_name : "default");
+    clock_gettime(CLOCK_MONOTONIC, &t->opened);
+    pthread_mutexattr_t recursive;
+    pthread_mutexattr_init(&recursive);
+    pthread_mutexattr_settype(&recursive, PTHREAD_MUTEX_RECURSIVE);
+    pthread_mutex_init(&t->lock, &recursive);
     t->fps = 60;
     t->exposure = 0.004;
     pst_tracker_set_default_reference(handle);
@@ -206,6 +267,19 @@ pst_error pst_tracker_init3(pst_tracker *handle, const char *path, const char *c
     return pst_tracker_init4(handle, path, config_file, db_file, NULL);
 }
 
+/* Ends the tracking thread, if there is one. */
+static void stop(struct tracker *t)
+{
+    pthread_mutex_lock(&t->lock);
+    bool running = t->running;
+    t->running = false;
+    pthread_mutex_unlock(&t->lock);
+    if (running)
+    {
+        pthread_join(t->thread, NULL);
+    }
+}
+
 void pst_tracker_destroy(pst_tracker *handle)
 {
     struct tracker *t = handle->tracker;
@@ -213,6 +287,9 @@ void pst_tracker_destroy(pst_tracker *handle)
     {
         return;
     }
+    stop(t);
+    pthread_mutex_destroy(&t->lock);
+    free(t->listeners);
     for (size_t i = 0; i < t->number_of_targets; i++)
     {
         free(t->targets[i].markers);
@@ -498,22 +575,26 @@ pst_error pst_tracker_import_json_model(const pst_tracker *handle, const char *j
         return fail(PST_JSON_ERROR, "The model has no name: %s", json_model);
     }
     memcpy(target.target.name, name + 1, end - name - 1);
-    if (find_target(t, target.target.name) != NULL)
-    {
-        return fail(PST_ALREADY_EXISTS, "A model named %s exists already", target.target.name);
-    }
     const char *id = json_value(json_model, "id");
     target.target.id = id != NULL ? atoi(id) : 0;
     const char *markers = json_value(json_model, "markers");
     pst_error status = markers != NULL ? parse_markers(markers, &target) : PST_SUCCESS;
-    if (status != PST_SUCCESS)
+    pthread_mutex_lock(&t->lock);
+    if (status == PST_SUCCESS && find_target(t, target.target.name) != NULL)
+    {
+        status = fail(PST_ALREADY_EXISTS, "A model named %s exists already", target.target.name);
+    }
+    if (status == PST_SUCCESS)
+    {
+        t->targets = realloc(t->targets, (t->number_of_targets + 1) * sizeof *t->targets);
+        t->targets[t->number_of_targets++] = target;
+    }
+    else
     {
         free(target.markers);
-        return status;
     }
-    t->targets = realloc(t->targets, (t->number_of_targets + 1) * sizeof *t->targets);
-    t->targets[t->number_of_targets++] = target;
-    return PST_SUCCESS;
+    pthread_mutex_unlock(&t->lock);
+    return status;
 }
 
 pst_error pst_tracker_export_json_model(const pst_tracker *handle, const char *model_name, char **model_string)
@@ -536,10 +617,15 @@ pst_error pst_tracker_export_json_model(const pst_tracker *handle, const char *m
 pst_error pst_tracker_remove_target_model(pst_tracker *handle, const char *model_name)
 {
     TRACKER(handle);
-    TARGET(model_name);
-    free(target->markers);
-    memmove(target, target + 1, (t->targets + --t->number_of_targets - target) * sizeof *target);
-    return PST_SUCCESS;
+    pthread_mutex_lock(&t->lock);
+    struct target *target = find_target(t, model_name);
+    if (target != NULL)
+    {
+        free(target->markers);
+        memmove(target, target + 1, (t->targets + --t->number_of_targets - target) * sizeof *target);
+    }
+    pthread_mutex_unlock(&t->lock);
+    return target != NULL ? PST_SUCCESS : fail(PST_NOT_FOUND, "Target not found: %s", model_name);
 }
 
 pst_error pst_tracker_alloc_and_get_target_list(const pst_tracker *handle, pst_target_status **statuses,
@@ -677,4 +763,234 @@ pst_error pst_tracker_supports_detection_region_pruning(const pst_tracker *handl
     TRACKER(handle);
     *is_supported = true;
     return PST_SUCCESS;
+}
+
+void pst_trackerdata_init(pst_trackerdata *data)
+{
+    memset(data, 0, sizeof *data);
+}
+
+void pst_trackerdata_destroy(const pst_trackerdata *data)
+{
+    free(data->targetlist);
+}
+
+/* One measurement: the simulated targets stand at the tracker's origin, so each active one's pose is the reference. */
+static void measure(struct tracker *t, pst_trackerdata *data)
+{
+    struct timespec now;
+    clock_gettime(CLOCK_MONOTONIC, &now);
+    pthread_mutex_lock(&t->lock);
+    data->timestamp = (now.tv_sec - t->opened.tv_sec) + (now.tv_nsec - t->opened.tv_nsec) / 1e9;
+    data->seqnumber = t->seqnumber++;
+    data->targetlist = calloc(t->number_of_targets, sizeof *data->targetlist);
+    data->number_of_targets = 0;
+    for (size_t i = 0; i < t->number_of_targets; i++)
+    {
+        if (t->targets[i].active)
+        {
+            data->targetlist[data->number_of_targets].target = t->targets[i].target;
+            memcpy(data->targetlist[data->number_of_targets++].pose, t->reference, sizeof t->reference);
+        }
+    }
+    pthread_mutex_unlock(&t->lock);
+}
+
+pst_error pst_tracker_get_single_measurement(const pst_tracker *handle, pst_trackerdata *data)
+{
+    TRACKER(handle);
+    measure(t, data);
+    return PST_SUCCESS;
+}
+
+pst_error pst_tracker_add_tracker_callbacks(pst_tracker *handle, void (*on_data)(const pst_trackerdata *, pst_error),
+                                            void (*on_mode)(pst_tracker_mode, pst_error))
+{
+    TRACKER(handle);
+    pthread_mutex_lock(&t->lock);
+    t->listeners = realloc(t->listeners, (t->number_of_listeners + 1) * sizeof *t->listeners);
+    t->listeners[t->number_of_listeners++] = (struct listener){ on_data, on_mode };
+    pthread_mutex_unlock(&t->lock);
+    return PST_SUCCESS;
+}
+
+pst_error pst_tracker_remove_tracker_callbacks(pst_tracker *handle, void (*on_data)(const pst_trackerdata *, pst_error),
+                                               void (*on_mode)(pst_tracker_mode, pst_error))
+{
+    TRACKER(handle);
+    pthread_mutex_lock(&t->lock);
+    size_t i = 0;
+    while (i < t->number_of_listeners && (t->listeners[i].on_data != on_data || t->listeners[i].on_mode != on_mode))
+    {
+        i++;
+    }
+    bool found = i < t->number_of_listeners;
+    if (found)
+    {
+        memmove(&t->listeners[i], &t->listeners[i + 1], (--t->number_of_listeners - i) * sizeof *t->listeners);
+    }
+    pthread_mutex_unlock(&t->lock);
+    return found ? PST_SUCCESS : fail(PST_NOT_FOUND, "The listener is not registered");
+}
+
+static void report_mode(struct tracker *t, pst_tracker_mode mode)
+{
+    pthread_mutex_lock(&t->lock);
+    for (size_t i = 0; i < t->number_of_listeners; i++)
+    {
+        t->listeners[i].on_mode(mode, PST_SUCCESS);
+    }
+    pthread_mutex_unlock(&t->lock);
+}
+
+/* The tracking thread: a measurement for every listener at the frame rate, until paused, destroyed or shut down. */
+static void *track(void *argument)
+{
+    struct tracker *t = argument;
+    for (;;)
+    {
+        pthread_mutex_lock(&t->lock);
+        bool running = t->running && t->generation == sdk_generation;
+        if (running)
+        {
+            pst_trackerdata data;
+            measure(t, &data);
+            for (size_t i = 0; i < t->number_of_listeners; i++)
+            {
+                t->listeners[i].on_data(&data, PST_SUCCESS);
+            }
+            pst_trackerdata_destroy(&data);
+        }
+        struct timespec frame = { 0, (long)(1e9 / t->fps) };
+        pthread_mutex_unlock(&t->lock);
+        if (!running)
+        {
+            return NULL;
+        }
+        nanosleep(&frame, NULL);
+    }
+}
+
+pst_error pst_tracker_start(pst_tracker *handle)
+{
+    TRACKER(handle);
+    if (t->running)
+    {
+        return PST_SUCCESS;
+    }
+    report_mode(t, PST_MODE_TRACKING);
+    t->running = true;
+    pthread_create(&t->thread, NULL, track, t);
+    return PST_SUCCESS;
+}
+
+pst_error pst_tracker_pause(pst_tracker *handle)
+{
+    TRACKER(handle);
+    stop(t);
+    report_mode(t, PST_MODE_PAUSED);
+    return PST_SUCCESS;
+}
+
+pst_error pst_tracker_enable_image_transfer(pst_tracker *handle)
+{
+    TRACKER(handle);
+    t->image_transfer = true;
+    return PST_SUCCESS;
+}
+
+pst_error pst_tracker_disable_image_transfer(pst_tracker *handle)
+{
+    TRACKER(handle);
+    t->image_transfer = false;
+    return PST_SUCCESS;
+}
+
+void pst_image_init(pst_image *image)
+{
+    memset(image, 0, sizeof *image);
+}
+
+void pst_image_destroy(const pst_image *image)
+{
+    for (size_t i = 0; i < image->number_of_images; i++)
+    {
+        free(image->images[i]);
+    }
+    free(image->images);
+}
+
+/* Each camera sees a diagonal gradient that moves on with every measurement. */
+pst_error pst_tracker_get_pst_image(const pst_tracker *handle, pst_image *image)
+{
+    TRACKER(handle);
+    if (!t->image_transfer)
+    {
+        return fail(PST_NOT_INITIALIZED, "Image transfer is not enabled");
+    }
+    image->width = CAMERA_WIDTH;
+    image->height = CAMERA_HEIGHT;
+    image->number_of_images = CAMERAS;
+    image->images = calloc(CAMERAS, sizeof *image->images);
+    for (int camera = 0; camera < CAMERAS; camera++)
+    {
+        image->images[camera] = malloc(CAMERA_WIDTH * CAMERA_HEIGHT);
+        for (int y = 0; y < CAMERA_HEIGHT; y++)
+        {
+            for (int x = 0; x < CAMERA_WIDTH; x++)
+            {
+                image->images[camera][y * CAMERA_WIDTH + x] = (x + y + 64 * camera + t->seqnumber) & 0xff;
+            }
+        }
+    }
+    return PST_SUCCESS;
+}
+
+pst_error pst_sdk_enable_shared_memory(void)
+{
+    shared_memory = true;
+    return PST_SUCCESS;
+}
+
+void pst_sdk_disable_shared_memory(void)
+{
+    shared_memory = false;
+}
+
+pst_error pst_sdk_enable_rest_server(const char *server_address, const char *server_port, int event_stream_retry_timeout)
+{
+    char *end = NULL;
+    long port = server_port != NULL ? strtol(server_port, &end, 10) : 0;
+    if (!given(server_address))
+    {
+        return fail(PST_HTTP_ERROR, "No server address is given");
+    }
+    if (end == server_port || *end != '\0' || port < 1 || port > 65535)
+    {
+        return fail(PST_HTTP_ERROR, "The server port %s is no number in 1..65535", server_port != NULL ? server_port : "(none)");
+    }
+    rest_server.enabled = true;
+    snprintf(rest_server.address, sizeof rest_server.address, "%s", server_address);
+    snprintf(rest_server.port, sizeof rest_server.port, "%s", server_port);
+    rest_server.event_stream_retry_timeout = event_stream_retry_timeout;
+    return PST_SUCCESS;
+}
+
+void pst_sdk_disable_rest_server(void)
+{
+    rest_server.enabled = false;
+}
+
+void pst_sdk_enable_logging(void)
+{
+    logging = true;
+}
+
+/* Every tracker opened before is no longer initialized; the next one opened starts the SDK anew. */
+void pst_sdk_shutdown(void)
+{
+    sdk_generation++;
+    shared_memory = false;
+    logging = false;
+    rest_server.enabled = false;
 }

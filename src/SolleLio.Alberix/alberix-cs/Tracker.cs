@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Runtime.InteropServices;
 
 namespace SolleLio.Alberix
@@ -9,6 +10,9 @@ namespace SolleLio.Alberix
         private static readonly CApi _cApi = CApi.GetInstance();
 
         private CTracker _cTracker;
+
+        ///<summary>The C delegates of each registered listener, kept alive while the SDK may call them.</summary>
+        private readonly Dictionary<ITrackerListener, (COnTrackerDataCallback, COnTrackerModeCallback)> _listeners = new Dictionary<ITrackerListener, (COnTrackerDataCallback, COnTrackerModeCallback)>();
 
         ///<summary>Opens the tracker with the SDK's default path and files.</summary>
         public Tracker()
@@ -344,6 +348,103 @@ namespace SolleLio.Alberix
         {
             Check(_cApi.SupportsDetectionRegionPruning(in _cTracker, out bool isSupported));
             return isSupported;
+        }
+
+        ///<summary>Measures the poses of the active targets once.</summary>
+        public TrackerData GetSingleMeasurement()
+        {
+            _cApi.InitTrackerData(out CTrackerData cTrackerData);
+            Check(_cApi.GetSingleMeasurement(in _cTracker, out cTrackerData));
+            TrackerData trackerData = new TrackerData(in cTrackerData);
+            _cApi.DestroyTrackerData(in cTrackerData);
+            return trackerData;
+        }
+
+        ///<summary>Registers a listener for the measurements and modes of the started tracker.</summary>
+        public void AddTrackerListener(ITrackerListener listener)
+        {
+            COnTrackerDataCallback onTrackerData = (ref CTrackerData cTrackerData, ErrorStatus status) => listener.OnTrackerData(new TrackerData(in cTrackerData), status);
+            COnTrackerModeCallback onTrackerMode = listener.OnTrackerMode;
+            Check(_cApi.AddTrackerListener(ref _cTracker, onTrackerData, onTrackerMode));
+            _listeners[listener] = (onTrackerData, onTrackerMode);
+        }
+
+        ///<summary>Unregisters a listener.</summary>
+        public void RemoveTrackerListener(ITrackerListener listener)
+        {
+            _listeners.TryGetValue(listener, out var callbacks);
+            Check(_cApi.RemoveTrackerListener(ref _cTracker, callbacks.Item1, callbacks.Item2));
+            _listeners.Remove(listener);
+        }
+
+        ///<summary>Starts tracking: the listeners get each measurement at the frame rate.</summary>
+        public void StartTracker()
+        {
+            Check(_cApi.StartTracker(ref _cTracker));
+        }
+
+        ///<summary>Pauses tracking.</summary>
+        public void PauseTracker()
+        {
+            Check(_cApi.PauseTracker(ref _cTracker));
+        }
+
+        ///<summary>Lets the tracker hand out camera images.</summary>
+        public void EnableImageTransfer()
+        {
+            Check(_cApi.EnableImageTransfer(ref _cTracker));
+        }
+
+        ///<summary>Stops the tracker handing out camera images.</summary>
+        public void DisableImageTransfer()
+        {
+            Check(_cApi.DisableImageTransfer(ref _cTracker));
+        }
+
+        ///<summary>The latest image of each camera; needs image transfer.</summary>
+        public Image GetImage()
+        {
+            _cApi.InitImage(out CImage cImage);
+            Check(_cApi.GetImage(in _cTracker, out cImage));
+            Image image = new Image(in cImage);
+            _cApi.DestroyImage(in cImage);
+            return image;
+        }
+
+        ///<summary>Makes the SDK share its measurements through shared memory.</summary>
+        public static void EnableSharedMemory()
+        {
+            Check(_cApi.EnableSharedMemory());
+        }
+
+        ///<summary>Stops the SDK sharing its measurements through shared memory.</summary>
+        public static void DisableSharedMemory()
+        {
+            _cApi.DisableSharedMemory();
+        }
+
+        ///<summary>Makes the SDK serve its REST interface at serverAddress and serverPort.</summary>
+        public static void EnableRestServer(string serverAddress, string serverPort, int eventStreamRetryTimeout)
+        {
+            Check(_cApi.EnableRestServer(serverAddress, serverPort, eventStreamRetryTimeout));
+        }
+
+        ///<summary>Stops the SDK's REST server.</summary>
+        public static void DisableRestServer()
+        {
+            _cApi.DisableRestServer();
+        }
+
+        ///<summary>Makes the SDK write a log.</summary>
+        public static void EnableLogging()
+        {
+            _cApi.EnableLogging();
+        }
+
+        ///<summary>Shuts the SDK down; trackers opened before can no longer be used.</summary>
+        public static void Shutdown()
+        {
+            _cApi.Shutdown();
         }
     }
 }
