@@ -387,7 +387,7 @@ pst_error pst_tracker_load_calibration_from_local_path(const pst_tracker *handle
 pst_status_message pst_tracker_system_check(const pst_tracker *handle)
 {
     struct tracker *t = handle->tracker;
-    return t->calibrated ? PST_STATUS_OK : PST_STATUS_NOT_CALIBRATED;
+    return t != NULL && t->calibrated ? PST_STATUS_OK : PST_STATUS_NOT_CALIBRATED;
 }
 
 pst_error pst_tracker_alloc_and_get_supported_framerates(const pst_tracker *handle, double **rates, size_t *number_of_framerates)
