@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using SolleLio.Alberix;
 using Xunit;
@@ -32,6 +33,8 @@ namespace SolleLio.Alberix.Tests
         {
             var exception = Assert.Throws<NotFoundException>(() => new Tracker("/no/such/alberix/folder"));
             Assert.Contains("/no/such/alberix/folder", exception.Message);
+            exception = Assert.Throws<NotFoundException>(() => new Tracker(AppContext.BaseDirectory, null, "/no/such/models.db"));
+            Assert.Contains("/no/such/models.db", exception.Message);
         }
     }
 }
