@@ -6,7 +6,7 @@ namespace SolleLio.Alberix
     {
         private const string C_PST_SDK = "alberix_c.dll";
 
-        private static CApi _iCApi;
+        private static CApi _instance;
 
         private CApi()
         {
@@ -15,12 +15,12 @@ namespace SolleLio.Alberix
 
         internal static CApi GetInstance()
         {
-            if (_iCApi == null)
+            if (_instance == null)
             {
-                _iCApi = new CApi();
+                _instance = new CApi();
             }
 
-            return _iCApi;
+            return _instance;
         }
 
         [System.Runtime.InteropServices.DllImport(C_PST_SDK,
